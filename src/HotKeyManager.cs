@@ -461,9 +461,11 @@ namespace Hotkeys
 			KeyStrokeFilter.KeysDown += new KeysDownEvent(KeyStrokeFilter_KeysDown);
 			if (!KeyStrokeFilter.KbHookRegisterd)
 			{
-				// Once this is set to 5 s, nothing here restores 180 s after a later success, so
-				// retries keep the shorter interval.
 				timerReapplyHook.Interval = 5000; // Try in 5 seconds if failed the first time
+			}
+			else
+			{
+				timerReapplyHook.Interval = 180000; // Back to once in 3 minutes
 			}
 		}
 

@@ -676,6 +676,8 @@ namespace Hotkeys
             // Move is wired only after the saved location is applied, so restoring the position
             // does not run the handler.
             Move += HotKeysForm_Move;
+            // Mono raises Resize, not Move, when the window is minimized.
+            Resize += HotKeysForm_Move;
 
             //Data
 
@@ -802,15 +804,15 @@ namespace Hotkeys
         private static string[] GetEnvPath()
         {
             string paths =
-                Application.StartupPath + ";" +
-                System.Environment.GetEnvironmentVariable("path");
+                Application.StartupPath + Path.PathSeparator +
+                System.Environment.GetEnvironmentVariable("PATH");
 
             if (string.IsNullOrEmpty(paths))
             {
                 return new string[0];
             }
 
-            return paths.Split(';');
+            return paths.Split(Path.PathSeparator);
         }
 
         protected override void WndProc(ref Message m)

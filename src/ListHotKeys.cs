@@ -42,9 +42,7 @@ namespace Hotkeys
             nArray[array.Length] = hotKey;
 
             array = nArray;
-            // The index passed is the new length, one past the slot just filled; for a list of 2
-            // that becomes 3, the added item sits at 2.
-            OnDataAdded(hotKey,array.Length);
+            OnDataAdded(hotKey,array.Length - 1);
         }
         public void Remove(HotKey hotKey)
         {
