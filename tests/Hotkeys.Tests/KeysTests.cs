@@ -95,10 +95,14 @@ namespace Hotkeys.Tests
                 Ui.Pump(300);
                 Assert.Equal(new[] { "one two", folder }, File.ReadAllLines(Path.Combine(folder, "out.txt")));
                 Ui.Press("ctrl+alt+j");
-                Ui.Press("ctrl+alt+g");
-
+                GlobalVar.notifyOnErrors = true;
                 TextBox log = Ui.Get<TextBox>(GlobalVar.console, "textBox1");
-                Assert.True(Ui.WaitFor(() => log.Text.Contains("Reason:File does not exist.")));
+                Assert.Equal(new[] { "File does not exist." }, Ui.Answering("OK", () =>
+                {
+                    Ui.Press("ctrl+alt+g");
+                    Assert.True(Ui.WaitFor(() => log.Text.Contains("Reason:File does not exist.")));
+                    Ui.Pump(500);
+                }));
                 Assert.Contains("HotKey:  LControlKey + LMenu + H", log.Text);
                 Assert.Contains("Started program sucessfully", log.Text);
                 Assert.Contains("Reason:HotKey Disabled", log.Text);
