@@ -9,7 +9,7 @@ namespace Hotkeys
 	/// </summary>
 	public class KeyStroke
 	{
-		Keys key;
+		readonly Keys key;
 
 		public Keys Key
 		{
@@ -17,14 +17,7 @@ namespace Hotkeys
 			{
 				return key;
 			}
-			set
-			{
-				key = value;
-			}
 		}
-
-		public KeyStroke()
-		{ }
 
 		public KeyStroke(Keys key)
 		{
