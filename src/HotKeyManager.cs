@@ -380,6 +380,7 @@ namespace Hotkeys
 													}
 												}
 												catch { }
+												pro.Dispose();
 											});
 										}
 

@@ -283,6 +283,7 @@ namespace Hotkeys
             Options op = new Options();
             op.StartPosition = FormStartPosition.CenterParent;
             op.ShowDialog();
+            op.Dispose();
         }
 
         private void btnBrowse_Click(object sender, EventArgs e)
@@ -353,6 +354,7 @@ namespace Hotkeys
             {
                 txtBoxProgram.Text = openFD.FileName;
             }
+            openFD.Dispose();
         }
 
         private void txtBoxProgram_TextChanged(object sender, EventArgs e)
@@ -401,6 +403,7 @@ namespace Hotkeys
             {
                 txtBoxWorkingDir.Text = dialog.SelectedPath;
             }
+            dialog.Dispose();
         }
 
         private void chkListBoxHotKeys_ItemCheck(object sender, ItemCheckEventArgs e)
@@ -742,11 +745,14 @@ namespace Hotkeys
                 }
             }
 
-            // The key handler is detached only when the close goes ahead, so a cancelled close
-            // keeps recording active.
+            // The handlers are detached only when the close goes ahead, so a cancelled close
+            // keeps recording active and the list and listener state shown.
             if (!e.Cancel)
             {
                 KeyStrokeFilter.KeysDown -= KeyStrokeFilter_KeysDown;
+                GlobalVar.ListHotKeys.DataAdded -= listHotKeys_DataAdded;
+                GlobalVar.ListHotKeys.DataRemoved -= listHotKeys_DataRemoved;
+                HotKeyManager.OperationChanged -= HotKeyManager_OperationChanged;
             }
         }
 

@@ -52,13 +52,16 @@ namespace Hotkeys
             
             GlobalVar.autoRunLoc = rBtnHKCU.Checked ? AutoRunLoc.HKCU : AutoRunLoc.HKLM;
             bool success = SetAutoRun(chkBoxAutoStart.Checked);
-            // When writing for all users fails, the choice falls back to the current user; the
-            // selection is moved without the handler, so no second write is tried.
+            // When writing for all users fails, the choice falls back to the current user, where
+            // the entry, already removed everywhere, is written; the selection is moved without
+            // the handler, and the check box shows what that write achieved.
             if (!success && GlobalVar.autoRunLoc == AutoRunLoc.HKLM)
             {
                 GlobalVar.autoRunLoc = AutoRunLoc.HKCU;
                 rBtnHKLM.Checked = false;
                 rBtnHKCU.Checked = true;
+                GlobalVar.autoRun = SetAutoRun(chkBoxAutoStart.Checked);
+                chkBoxAutoStart.Checked = GlobalVar.autoRun;
             }
 
             rBtnHKLM.CheckedChanged += new System.EventHandler(this.radioBtnLoc_CheckedChanged);
@@ -107,7 +110,7 @@ namespace Hotkeys
                 try
                 {
                     reg = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                    reg.DeleteValue(GlobalVar.appTitle, true);
+                    reg.DeleteValue(GlobalVar.appTitle, false);
                     reg.Close();
                 }
                 catch (Exception) { }
@@ -115,7 +118,7 @@ namespace Hotkeys
                 try
                 {
                     reg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                    reg.DeleteValue(GlobalVar.appTitle, true);
+                    reg.DeleteValue(GlobalVar.appTitle, false);
                     reg.Close();
                 }
                 catch (Exception) { }

@@ -154,6 +154,9 @@ namespace Hotkeys.Tests
                 GlobalVar.formMainClosingStyle = HotKeysForm.ClosingStyle.Ask;
                 Ui.Answering("No", () => form.Close());
                 Assert.True(form.IsDisposed);
+                // The closed window no longer follows the list.
+                GlobalVar.ListHotKeys.Add(Ui.HotKey("Notes", "/bin/true", Keys.F5));
+                Assert.Empty(List(form).Items);
                 Assert.False(GlobalVar.allowClose);
                 Assert.NotSame(form, Ui.MainWindow());
 
