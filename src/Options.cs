@@ -53,15 +53,14 @@ namespace Hotkeys
             GlobalVar.autoRunLoc = rBtnHKCU.Checked ? AutoRunLoc.HKCU : AutoRunLoc.HKLM;
             bool success = SetAutoRun(chkBoxAutoStart.Checked);
             // When writing for all users fails, the choice falls back to the current user, where
-            // the entry, already removed everywhere, is written; the selection is moved without
-            // the handler, and the check box shows what that write achieved.
+            // the check box's handler writes the entry again and shows what that achieved; the
+            // selection is moved without this handler.
             if (!success && GlobalVar.autoRunLoc == AutoRunLoc.HKLM)
             {
                 GlobalVar.autoRunLoc = AutoRunLoc.HKCU;
                 rBtnHKLM.Checked = false;
                 rBtnHKCU.Checked = true;
-                GlobalVar.autoRun = SetAutoRun(chkBoxAutoStart.Checked);
-                chkBoxAutoStart.Checked = GlobalVar.autoRun;
+                chkBoxAutoStart_CheckedChanged(chkBoxAutoStart, EventArgs.Empty);
             }
 
             rBtnHKLM.CheckedChanged += new System.EventHandler(this.radioBtnLoc_CheckedChanged);
