@@ -18,12 +18,12 @@ namespace Hotkeys
 		private static OperationChangedEvent OnOperationChangedEvent;
 		static System.Windows.Forms.Timer timerReapplyHook = null;
 		static MessageEvent messageEvent = null;
-		static KeysDownEvent keysDwnEvent = null;
+		static KeysDownEvent keysDownEvent = null;
 		static HotKeyEvent hotKeyDownStartEvent = null;
 		static HotKeyEvent hotKeyDownEndEvent = null;
 		static HotKeyEvent appStartingEvent = null;
 		static HotKeyEventMes appNotStartingEvent = null;
-		static HotKeyEvent appStartSuccessedEvent = null;
+		static HotKeyEvent appStartSuccessEvent = null;
 		static HotKeyEventMes appStartFailedEvent = null;
 
 		[DllImport("User32", EntryPoint = "SetForegroundWindow")]
@@ -84,18 +84,18 @@ namespace Hotkeys
 				KeysDownEvent temp;
 				do
 				{
-					temp = keysDwnEvent;
+					temp = keysDownEvent;
 				}
-				while (System.Threading.Interlocked.CompareExchange<KeysDownEvent>(ref keysDwnEvent, (KeysDownEvent)System.Delegate.Combine(temp, value), temp) != temp);
+				while (System.Threading.Interlocked.CompareExchange<KeysDownEvent>(ref keysDownEvent, (KeysDownEvent)System.Delegate.Combine(temp, value), temp) != temp);
 			}
 			remove
 			{
 				KeysDownEvent temp;
 				do
 				{
-					temp = keysDwnEvent;
+					temp = keysDownEvent;
 				}
-				while (System.Threading.Interlocked.CompareExchange<KeysDownEvent>(ref keysDwnEvent, (KeysDownEvent)System.Delegate.Remove(temp, value), temp) != temp);
+				while (System.Threading.Interlocked.CompareExchange<KeysDownEvent>(ref keysDownEvent, (KeysDownEvent)System.Delegate.Remove(temp, value), temp) != temp);
 			}
 		}
 
@@ -194,18 +194,18 @@ namespace Hotkeys
 				HotKeyEvent temp;
 				do
 				{
-					temp = appStartSuccessedEvent;
+					temp = appStartSuccessEvent;
 				}
-				while (System.Threading.Interlocked.CompareExchange<HotKeyEvent>(ref appStartSuccessedEvent, (HotKeyEvent)System.Delegate.Combine(temp, value), temp) != temp);
+				while (System.Threading.Interlocked.CompareExchange<HotKeyEvent>(ref appStartSuccessEvent, (HotKeyEvent)System.Delegate.Combine(temp, value), temp) != temp);
 			}
 			remove
 			{
 				HotKeyEvent temp;
 				do
 				{
-					temp = appStartSuccessedEvent;
+					temp = appStartSuccessEvent;
 				}
-				while (System.Threading.Interlocked.CompareExchange<HotKeyEvent>(ref appStartSuccessedEvent, (HotKeyEvent)System.Delegate.Remove(temp, value), temp) != temp);
+				while (System.Threading.Interlocked.CompareExchange<HotKeyEvent>(ref appStartSuccessEvent, (HotKeyEvent)System.Delegate.Remove(temp, value), temp) != temp);
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace Hotkeys
 		}
         #region Operations
         /// <summary>
-        /// Subscribing to KeyStrokeFilter.KeysDown is what installs the hook. When KbHookRegisterd
+        /// Subscribing to KeyStrokeFilter.KeysDown is what installs the hook. When KbHookRegistered
         /// is still false afterwards, the handler is removed again and started stays false.
         /// </summary>
         public static void Start()
@@ -257,7 +257,7 @@ namespace Hotkeys
 			{
 				OnMessage("Starting keyboard listener.");
 				KeyStrokeFilter.KeysDown += KeyStrokeFilter_KeysDown;
-				if (!KeyStrokeFilter.KbHookRegisterd)
+				if (!KeyStrokeFilter.KbHookRegistered)
 				{
 					KeyStrokeFilter.KeysDown -= KeyStrokeFilter_KeysDown;
 					string errorMessage = "Failed to apply keyboard hook.";
@@ -460,7 +460,7 @@ namespace Hotkeys
 		{
 			KeyStrokeFilter.KeysDown -= KeyStrokeFilter_KeysDown;
 			KeyStrokeFilter.KeysDown += new KeysDownEvent(KeyStrokeFilter_KeysDown);
-			if (!KeyStrokeFilter.KbHookRegisterd)
+			if (!KeyStrokeFilter.KbHookRegistered)
 			{
 				timerReapplyHook.Interval = 5000; // Try in 5 seconds if failed the first time
 			}
@@ -479,9 +479,9 @@ namespace Hotkeys
 		}
 		private static void OnKeyDown(KeyStroke[] keysDown)
 		{
-			if (keysDwnEvent != null)
+			if (keysDownEvent != null)
 			{
-				keysDwnEvent(keysDown);
+				keysDownEvent(keysDown);
 			}
 		}
 		private static void OnHotKeyDownStart(HotKey keyStrokeAction)
@@ -529,9 +529,9 @@ namespace Hotkeys
 		}
 		private static void OnHotKeyAppStartSuccess(HotKey keyStrokeAction)
 		{
-			if (appStartSuccessedEvent != null)
+			if (appStartSuccessEvent != null)
 			{
-				appStartSuccessedEvent(keyStrokeAction);
+				appStartSuccessEvent(keyStrokeAction);
 			}
 		}
 	}

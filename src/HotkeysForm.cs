@@ -88,7 +88,7 @@ namespace Hotkeys
         /// Start and Stop share one spot, and only the button for the next possible action is
         /// shown.
         /// </summary>
-        private void SetHKMangerMode(bool started)
+        private void SetHKManagerMode(bool started)
         {
             if (started)
             {
@@ -210,7 +210,7 @@ namespace Hotkeys
         /// Rebuilds the list from the shared list, with each entry's check state taken from
         /// Enabled.
         /// </summary>
-        private void RefreashChkListHotKeys()
+        private void RefreshChkListHotKeys()
         {
             chkListBoxHotKeys.BeginUpdate();
 
@@ -231,7 +231,7 @@ namespace Hotkeys
 
         public void HotKeyManager_OperationChanged(bool started)
         {
-            SetHKMangerMode(started);
+            SetHKManagerMode(started);
         }
 
         private void HotKeysForm_ResizeEnd(object sender, System.EventArgs e)
@@ -615,7 +615,7 @@ namespace Hotkeys
             // paused.
             KeyStrokeFilter.KeysDown += KeyStrokeFilter_KeysDown;
 
-            if (!KeyStrokeFilter.KbHookRegisterd)
+            if (!KeyStrokeFilter.KbHookRegistered)
             {
                 KeyStrokeFilter.KeysDown -= KeyStrokeFilter_KeysDown;
                 MessageBox.Show("Unable to aquire keyboard hook.", GlobalVar.appTitle);
@@ -690,7 +690,7 @@ namespace Hotkeys
             //HotKeyManager
 
             HotKeyManager.OperationChanged += HotKeyManager_OperationChanged;
-            SetHKMangerMode(HotKeyManager.Started);
+            SetHKManagerMode(HotKeyManager.Started);
 
             //State
 
@@ -698,7 +698,7 @@ namespace Hotkeys
 
             //Collection
 
-            RefreashChkListHotKeys();
+            RefreshChkListHotKeys();
             SetItemDepBtnEnabled(chkListBoxHotKeys.SelectedIndex >= 0);
         }
 

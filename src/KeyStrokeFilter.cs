@@ -65,7 +65,7 @@ namespace Hotkeys
 			}
 		}
 
-		public static bool KbHookRegisterd
+		public static bool KbHookRegistered
 		{
 			get
 			{

@@ -155,14 +155,14 @@ namespace Hotkeys
             }
             catch (Exception ex)
             {
-                bool isPrivlageIssue = false;
+                bool isPrivilegeIssue = false;
                 string message;
                 // Permission failures get a hint about admin rights; other failures log the full
                 // exception text.
                 if (ex is System.UnauthorizedAccessException ||
                     ex is System.Security.SecurityException)
                 {
-                    isPrivlageIssue = true;
+                    isPrivilegeIssue = true;
                     message = "You don't have permission for this action";
                 }
                 else if (ex is System.IO.IOException)
@@ -174,7 +174,7 @@ namespace Hotkeys
                     message = "Unknowen error has ocurred";
                 }
                 GlobalVar.console.AddLine(message);
-                if (isPrivlageIssue)
+                if (isPrivilegeIssue)
                 {
                     GlobalVar.console.AddLine("You need to run this program under administration privlages");
                 }

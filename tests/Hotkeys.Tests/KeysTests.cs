@@ -135,12 +135,12 @@ namespace Hotkeys.Tests
                     Timer timer = (Timer)typeof(HotKeyManager).GetField("timerReapplyHook", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                     Environment.SetEnvironmentVariable("DISPLAY", ":4242");
                     Ui.Call(typeof(HotKeyManager), null, "timerReapplyHook_Tick", timer, EventArgs.Empty);
-                    Assert.False(KeyStrokeFilter.KbHookRegisterd);
+                    Assert.False(KeyStrokeFilter.KbHookRegistered);
                     Assert.Equal(5000, timer.Interval);
 
                     Environment.SetEnvironmentVariable("DISPLAY", display);
                     Ui.Call(typeof(HotKeyManager), null, "timerReapplyHook_Tick", timer, EventArgs.Empty);
-                    Assert.True(KeyStrokeFilter.KbHookRegisterd);
+                    Assert.True(KeyStrokeFilter.KbHookRegistered);
                     Assert.Equal(180000, timer.Interval);
                 }
                 finally
