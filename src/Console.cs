@@ -199,7 +199,7 @@ namespace Hotkeys
             // Handlers are attached on load, not in the constructor, so events raised before the
             // window loads are not written to the log.
             HotKeyManager.Message += new MessageEvent(HotKeyManager_Message);
-            HotKeyManager.HotKeyDownStart += new HotKeyEvent(HotKeyManager_HotKeyDown);
+            HotKeyManager.HotKeyDownStart += new HotKeyEvent(HotKeyManager_HotKeyDownStart);
             HotKeyManager.HotKeyAppNotStarting += new HotKeyEventMes(HotKeyManager_HotKeyAppNotStarting);
             HotKeyManager.HotKeyAppStarting += new HotKeyEvent(HotKeyManager_HotKeyAppStarting);
             HotKeyManager.HotKeyAppStartSuccess += new HotKeyEvent(HotKeyManager_HotKeyAppStartSuccess);
@@ -253,41 +253,41 @@ namespace Hotkeys
         {
             this.AddLine(mes);
         }
-        private void HotKeyManager_HotKeyDown(HotKey keyStrokeAction)
+        private void HotKeyManager_HotKeyDownStart(HotKey hotKey)
         {
             // A banner line with the binding name opens each key press report;
             // HotKeyManager_HotKeyDownEnd writes the matching closing banner.
-            this.AddLine("==================" + keyStrokeAction.Name + "==================");
+            this.AddLine("==================" + hotKey.Name + "==================");
             this.AddLine("Date:    " + DateTime.Now.ToShortDateString());
             this.AddLine("Time:    " + DateTime.Now.ToShortTimeString());
-            this.AddLine("Enabled: " + keyStrokeAction.Enabled);
-            this.AddLine("HotKey:  " + KeyStroke.ToString(keyStrokeAction.KeyStrokes));
-            this.AddLine("Program: " + keyStrokeAction.FilePathApp);
-            this.AddLine("Args:    " + keyStrokeAction.AppArgs);
-            this.AddLine("Start In:" + keyStrokeAction.WorkingDir);
+            this.AddLine("Enabled: " + hotKey.Enabled);
+            this.AddLine("HotKey:  " + KeyStroke.ToString(hotKey.KeyStrokes));
+            this.AddLine("Program: " + hotKey.FilePathApp);
+            this.AddLine("Args:    " + hotKey.AppArgs);
+            this.AddLine("Start In:" + hotKey.WorkingDir);
             this.AddLine("");
         }
-        private void HotKeyManager_HotKeyAppNotStarting(HotKey keyStrokeAction, string mes)
+        private void HotKeyManager_HotKeyAppNotStarting(HotKey hotKey, string mes)
         {
             this.AddLine("Not stating program.");
             this.AddLine("Reason:" + mes);
         }
-        private void HotKeyManager_HotKeyAppStarting(HotKey keyStrokeAction)
+        private void HotKeyManager_HotKeyAppStarting(HotKey hotKey)
         {
             this.AddLine("Starting program");
         }
-        private void HotKeyManager_HotKeyAppStartSuccess(HotKey keyStrokeAction)
+        private void HotKeyManager_HotKeyAppStartSuccess(HotKey hotKey)
         {
             this.AddLine("Started program sucessfully");
         }
-        private void HotKeyManager_HotKeyAppStartFailed(HotKey keyStrokeAction, string mes)
+        private void HotKeyManager_HotKeyAppStartFailed(HotKey hotKey, string mes)
         {
             this.AddLine("Failed to start program");
             this.AddLine("Reason:" + mes);
         }
-        private void HotKeyManager_HotKeyDownEnd(HotKey keyStrokeAction)
+        private void HotKeyManager_HotKeyDownEnd(HotKey hotKey)
         {
-            this.AddLine("==================" + keyStrokeAction.Name + "==================");
+            this.AddLine("==================" + hotKey.Name + "==================");
             this.AddLine("");
         }
 

@@ -187,9 +187,9 @@ namespace Hotkeys
 			HotKey k = new HotKey();
 			k.name = strIn.ReadString();
 			// The count is trusted as read. A negative value makes the array allocation throw.
-			int keys = strIn.ReadInt32();
-			k.keyStrokes = new KeyStroke[keys];
-			for (int i = 0; i < keys; i++)
+			int count = strIn.ReadInt32();
+			k.keyStrokes = new KeyStroke[count];
+			for (int i = 0; i < count; i++)
 			{
 				k.keyStrokes[i] = KeyStroke.Read(strIn);
 			}

@@ -15,7 +15,7 @@ namespace Hotkeys
 		static bool started = false;
 		static bool pause = false;
 
-		private static OperationChangedEvent OnOperationChangedEvent;
+		private static OperationChangedEvent operationChangedEvent;
 		static System.Windows.Forms.Timer timerReapplyHook = null;
 		static MessageEvent messageEvent = null;
 		static KeysDownEvent keysDownEvent = null;
@@ -40,18 +40,18 @@ namespace Hotkeys
 				OperationChangedEvent temp;
 				do
 				{
-					temp = OnOperationChangedEvent;
+					temp = operationChangedEvent;
 				}
-				while (System.Threading.Interlocked.CompareExchange<OperationChangedEvent>(ref OnOperationChangedEvent, (OperationChangedEvent)System.Delegate.Combine(temp, value), temp) != temp);
+				while (System.Threading.Interlocked.CompareExchange<OperationChangedEvent>(ref operationChangedEvent, (OperationChangedEvent)System.Delegate.Combine(temp, value), temp) != temp);
 			}
 			remove
 			{
 				OperationChangedEvent temp;
 				do
 				{
-					temp = OnOperationChangedEvent;
+					temp = operationChangedEvent;
 				}
-				while (System.Threading.Interlocked.CompareExchange<OperationChangedEvent>(ref OnOperationChangedEvent, (OperationChangedEvent)System.Delegate.Remove(temp, value), temp) != temp);
+				while (System.Threading.Interlocked.CompareExchange<OperationChangedEvent>(ref operationChangedEvent, (OperationChangedEvent)System.Delegate.Remove(temp, value), temp) != temp);
 			}
 		}
 
@@ -319,32 +319,32 @@ namespace Hotkeys
 				OnKeyDown(keys);
 				// The array is read once, so the loop works on the list as it stood when the key
 				// event arrived.
-				HotKey[] keyStrokeActions = GlobalVar.ListHotKeys.HotKeys;
-				for (int i = 0; i < keyStrokeActions.Length; i++)
+				HotKey[] hotKeys = GlobalVar.ListHotKeys.HotKeys;
+				for (int i = 0; i < hotKeys.Length; i++)
 				{
-					HotKey kha = keyStrokeActions[i];
-					if (kha.KeyStrokesEquals(keys))
+					HotKey hotKey = hotKeys[i];
+					if (hotKey.KeyStrokesEquals(keys))
 					{
-						OnHotKeyDownStart(kha);
+						OnHotKeyDownStart(hotKey);
 
-						if (kha.Enabled)
+						if (hotKey.Enabled)
 						{
-							string file = kha.FilePathApp;
+							string file = hotKey.FilePathApp;
 							// A folder is accepted as well as a file. Process.Start opens a folder
 							// with the shell.
 							if (System.IO.File.Exists(file) || System.IO.Directory.Exists(file))
 							{
-								OnHotKeyAppStarting(kha);
+								OnHotKeyAppStarting(hotKey);
 								try
 								{
 									ThreadStart waitStart = null;
 									{
 										ProcessStartInfo proInfo = new ProcessStartInfo();
-										proInfo.FileName = kha.FilePathApp;
-										proInfo.Arguments = kha.AppArgs;
-										if (!string.IsNullOrEmpty(kha.WorkingDir))
+										proInfo.FileName = hotKey.FilePathApp;
+										proInfo.Arguments = hotKey.AppArgs;
+										if (!string.IsNullOrEmpty(hotKey.WorkingDir))
 										{
-											proInfo.WorkingDirectory = kha.WorkingDir;
+											proInfo.WorkingDirectory = hotKey.WorkingDir;
 										}
 										// Process.Start can return null when no new process is
 										// created, for example when an existing process is reused.
@@ -399,25 +399,25 @@ namespace Hotkeys
 									}
 									// Success is reported once Process.Start has returned. It does
 									// not mean a window was found or brought forward.
-									OnHotKeyAppStartSuccess(kha);
+									OnHotKeyAppStartSuccess(hotKey);
 								}
 								catch (Exception exp)
 								{
-									OnHotKeyAppStartFailed(kha, exp.Message);
+									OnHotKeyAppStartFailed(hotKey, exp.Message);
 								}
 							}
 							else
 							{
-								OnHotKeyAppStartFailed(kha, "File does not exist.");
+								OnHotKeyAppStartFailed(hotKey, "File does not exist.");
 							}
 						}
 						else
 						{
-							OnHotKeyAppNotStarting(kha, "HotKey Disabled");
+							OnHotKeyAppNotStarting(hotKey, "HotKey Disabled");
 						}
 						// HotKeyDownEnd is raised for every matched hotkey, whether it was
 						// disabled, missing, failed or started.
-						OnHotKeyDownEnd(kha);
+						OnHotKeyDownEnd(hotKey);
 					}
 				}
 			}
@@ -446,9 +446,9 @@ namespace Hotkeys
 				timerReapplyHook.Stop();
 			}
 
-			if (OnOperationChangedEvent != null)
+			if (operationChangedEvent != null)
 			{
-				OnOperationChangedEvent(started);
+				operationChangedEvent(started);
 			}
 		}
 
@@ -484,54 +484,54 @@ namespace Hotkeys
 				keysDownEvent(keysDown);
 			}
 		}
-		private static void OnHotKeyDownStart(HotKey keyStrokeAction)
+		private static void OnHotKeyDownStart(HotKey hotKey)
 		{
 			if (hotKeyDownStartEvent != null)
 			{
-				hotKeyDownStartEvent(keyStrokeAction);
+				hotKeyDownStartEvent(hotKey);
 			}
 		}
-		private static void OnHotKeyDownEnd(HotKey keyStrokeAction)
+		private static void OnHotKeyDownEnd(HotKey hotKey)
 		{
 			if (hotKeyDownEndEvent != null)
 			{
-				hotKeyDownEndEvent(keyStrokeAction);
+				hotKeyDownEndEvent(hotKey);
 			}
 		}
-		private static void OnHotKeyAppStarting(HotKey keyStrokeAction)
+		private static void OnHotKeyAppStarting(HotKey hotKey)
 		{
 			if (appStartingEvent != null)
 			{
-				appStartingEvent(keyStrokeAction);
+				appStartingEvent(hotKey);
 			}
 		}
-		private static void OnHotKeyAppNotStarting(HotKey keyStrokeAction, string mes)
+		private static void OnHotKeyAppNotStarting(HotKey hotKey, string mes)
 		{
 			if (appNotStartingEvent != null)
 			{
-				appNotStartingEvent(keyStrokeAction, mes);
+				appNotStartingEvent(hotKey, mes);
 			}
 		}
 		/// <summary>
 		/// When GlobalVar.notifyOnErrors is set, a failure is also shown in a message box, in
 		/// addition to the event.
 		/// </summary>
-		private static void OnHotKeyAppStartFailed(HotKey keyStrokeAction, string errorMes)
+		private static void OnHotKeyAppStartFailed(HotKey hotKey, string errorMes)
 		{
 			if (appStartFailedEvent != null)
 			{
-				appStartFailedEvent(keyStrokeAction, errorMes);
+				appStartFailedEvent(hotKey, errorMes);
 			}
 			if (GlobalVar.notifyOnErrors)
 			{
 				Program.MesBox(errorMes);
 			}
 		}
-		private static void OnHotKeyAppStartSuccess(HotKey keyStrokeAction)
+		private static void OnHotKeyAppStartSuccess(HotKey hotKey)
 		{
 			if (appStartSuccessEvent != null)
 			{
-				appStartSuccessEvent(keyStrokeAction);
+				appStartSuccessEvent(hotKey);
 			}
 		}
 	}

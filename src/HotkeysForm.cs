@@ -587,10 +587,10 @@ namespace Hotkeys
             chkListBoxHotKeys.SelectedIndex = idx;
         }
 
-        private void listHotKeys_DataRemoved(HotKey hotKeyAdded, int idx)
+        private void listHotKeys_DataRemoved(HotKey hotKeyRemoved, int idx)
         {
             // Removes the entry by reference, and the index is not used.
-            chkListBoxHotKeys.Items.Remove(hotKeyAdded);
+            chkListBoxHotKeys.Items.Remove(hotKeyRemoved);
         }
 
         private void txtBoxProgram_Leave(object sender, EventArgs e)
