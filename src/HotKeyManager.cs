@@ -337,64 +337,55 @@ namespace Hotkeys
 								OnHotKeyAppStarting(hotKey);
 								try
 								{
-									ThreadStart waitStart = null;
+									ProcessStartInfo proInfo = new ProcessStartInfo();
+									proInfo.FileName = hotKey.FilePathApp;
+									proInfo.Arguments = hotKey.AppArgs;
+									if (!string.IsNullOrEmpty(hotKey.WorkingDir))
 									{
-										ProcessStartInfo proInfo = new ProcessStartInfo();
-										proInfo.FileName = hotKey.FilePathApp;
-										proInfo.Arguments = hotKey.AppArgs;
-										if (!string.IsNullOrEmpty(hotKey.WorkingDir))
+										proInfo.WorkingDirectory = hotKey.WorkingDir;
+									}
+									// Process.Start can return null when no new process is
+									// created, for example when an existing process is reused.
+									// In that case no foreground thread is started.
+									var pro = Process.Start(proInfo);
+									ThreadStart waitStart = new ThreadStart(() =>
+									{
+										// The lock and Pulse tell the waiting caller that
+										// this thread has begun. Monitor.Wait below releases
+										// pro and blocks until this Pulse arrives.
+										lock (pro)
 										{
-											proInfo.WorkingDirectory = hotKey.WorkingDir;
+											Monitor.Pulse(pro);
 										}
-										// Process.Start can return null when no new process is
-										// created, for example when an existing process is reused.
-										// In that case no foreground thread is started.
-										var pro = Process.Start(proInfo);
-										if (waitStart == null)
+										try
 										{
-											waitStart = new ThreadStart(() =>
+											// The thread polls for a main window for up to 50 ×
+											// 100 ms, which is about 5 seconds. It stops early
+											// if the process exits.
+											for (int attempt = 0; attempt < 50 && !pro.HasExited; attempt++)
 											{
-												Process p;
-												// The lock and Pulse tell the waiting caller that
-												// this thread has begun. Monitor.Wait below releases
-												// pro and blocks until this Pulse arrives.
-												lock (p = pro)
+												var hdl = pro.MainWindowHandle;
+												if (hdl.ToInt32() != 0)
 												{
-													p = pro;
-													Monitor.Pulse(pro);
+													SetForegroundWindow(hdl.ToInt32());
+													break;
 												}
-												try
-												{
-													// The thread polls for a main window for up to 50 ×
-													// 100 ms, which is about 5 seconds. It stops early
-													// if the process exits.
-													for (int attempt = 0; attempt < 50 && !pro.HasExited; attempt++)
-													{
-														var hdl = p.MainWindowHandle;
-														if (hdl.ToInt32() != 0)
-														{
-															SetForegroundWindow(hdl.ToInt32());
-															break;
-														}
-														Thread.Sleep(100);
-													}
-												}
-												catch { }
-												pro.Dispose();
-											});
-										}
-
-										ThreadStart ts = waitStart;
-										if (pro != null)
-										{
-											// The lock is taken before the thread starts, so the
-											// worker's Pulse cannot happen before Wait and be
-											// lost.
-											lock (pro)
-											{
-												new Thread(ts).Start();
-												Monitor.Wait(pro);
+												Thread.Sleep(100);
 											}
+										}
+										catch { }
+										pro.Dispose();
+									});
+
+									if (pro != null)
+									{
+										// The lock is taken before the thread starts, so the
+										// worker's Pulse cannot happen before Wait and be
+										// lost.
+										lock (pro)
+										{
+											new Thread(waitStart).Start();
+											Monitor.Wait(pro);
 										}
 									}
 									// Success is reported once Process.Start has returned. It does

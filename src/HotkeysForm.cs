@@ -236,9 +236,7 @@ namespace Hotkeys
 
         private void HotKeysForm_ResizeEnd(object sender, System.EventArgs e)
         {
-            System.Drawing.Size size = Size;
-
-            GlobalVar.formMainSizeHeight = size.Height;
+            GlobalVar.formMainSizeHeight = Size.Height;
             GlobalVar.formMainSizeWidth = Size.Width;
         }
 
@@ -256,9 +254,7 @@ namespace Hotkeys
             }
             else
             {
-                var point = Location;
-
-                GlobalVar.formMainLocX = point.X;
+                GlobalVar.formMainLocX = Location.X;
                 GlobalVar.formMainLocY = Location.Y;
             }
         }
@@ -452,9 +448,8 @@ namespace Hotkeys
         private void btnAdd_Click(object sender, EventArgs e)
         {
             HotKey hotKey = HotKeyDetails;
-            bool rc = RunHotKeyDetailsCheck(hotKey);
 
-            if (rc)
+            if (RunHotKeyDetailsCheck(hotKey))
             {
                 bool unique = true;
                 foreach (var item in GlobalVar.ListHotKeys.HotKeys)
@@ -482,9 +477,8 @@ namespace Hotkeys
         private void btnUpdate_Click(object sender, EventArgs e)
         {
             HotKey hotKey = HotKeyDetails;
-            bool rc = RunHotKeyDetailsCheck(hotKey);
 
-            if (rc)
+            if (RunHotKeyDetailsCheck(hotKey))
             {
                 HotKey selected = (HotKey)chkListBoxHotKeys.SelectedItem;
                 // When the name is unchanged (compared case-insensitively), the selected entry's
@@ -515,7 +509,7 @@ namespace Hotkeys
 
                 // The edited values are copied into the selected object rather than replacing it,
                 // so the list box and the shared list keep holding the same instance.
-                hotKey.CopyTo((HotKey)chkListBoxHotKeys.SelectedItem);
+                hotKey.CopyTo(selected);
 
                 Program.SaveData(true);
                 SetMode(InputMode.Norm);
@@ -636,11 +630,9 @@ namespace Hotkeys
 
         private void KeyStrokeFilter_KeysDown(KeyStroke[] keys)
         {
-            bool skipKeys = false;
-
             // A lone Tab, or Tab together with either Shift key, is taken as focus navigation
             // rather than a shortcut, so the recorded keys are left unchanged.
-            skipKeys = skipKeys || keys.Length == 1 && keys[0].Key.Equals(Keys.Tab);
+            bool skipKeys = keys.Length == 1 && keys[0].Key == Keys.Tab;
 
             if (!skipKeys && keys.Length == 2)
             {

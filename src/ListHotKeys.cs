@@ -26,7 +26,7 @@ namespace Hotkeys
        {
             get
             {
-                return (HotKey)array[idx];
+                return array[idx];
             }
 
             set

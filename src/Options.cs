@@ -30,10 +30,9 @@ namespace Hotkeys
         }
         private void chkBoxAutoStart_CheckedChanged(object sender, EventArgs e)
         {
-            bool autoRun = chkBoxAutoStart.Checked ;
             // The box shows what SetAutoRun actually achieved, not what was clicked; turning auto
             // start off yields false, which is also the off state.
-            GlobalVar.autoRun = this.SetAutoRun(autoRun);
+            GlobalVar.autoRun = this.SetAutoRun(chkBoxAutoStart.Checked);
             rBtnHKCU.Enabled = GlobalVar.autoRun;
             rBtnHKLM.Enabled = GlobalVar.autoRun;
 
@@ -135,7 +134,6 @@ namespace Hotkeys
                     }
                     else
                     {
-                        if (reg != null) reg.Close();
                         return false;
                     }
 
